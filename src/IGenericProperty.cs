@@ -1,0 +1,7 @@
+/// <summary>
+/// Implementers expose the name of the property they refer to.
+/// </summary>
+public interface IGenericProperty
+{
+	string propertyName { get; }
+}

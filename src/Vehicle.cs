@@ -73,9 +73,9 @@ public class Vehicle : BaseShopElement
 			_engineAudioValue = -1f;
 			return;
 		}
-		// Sorting is ascending, so index 0 has the most negative angular speed.
+		// Sorting is descending, so index 0 has the greatest angular speed: the slowest going forward.
 		_notBrokentorquedWheels.Sort ((wheel1,wheel2)=>{
-			return wheel1.AngularSpeed.CompareTo(wheel2.AngularSpeed);
+			return wheel2.AngularSpeed.CompareTo(wheel1.AngularSpeed);
 		});
 		VehicleWheel _wheel = _notBrokentorquedWheels [0];
 		// For example, speed 100 gives a target velocity of -6000. A wheel at -50 then gives -3000

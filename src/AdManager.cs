@@ -6,7 +6,7 @@ using GoogleMobileAds.Common;
 /// </summary>
 public static class AdManager
 {
-	private const string InterstitialAdUnitId = "ca-app-pub-3940256099942544/1033173712";
+	private const string InterstitialAdUnitId = "interstitial";
 	private static IGoogleMobileAdsInterstitialClient _interstitial;
 
 	public static void TryToLoadInterstitial()

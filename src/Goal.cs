@@ -17,7 +17,6 @@ public class Goal
 	public string Description { get { return _description; } }
 	public bool InOneDismount { get { return _inOneDismount; } }
 	public int Reward { get { return _reward; } }
-	public int Amount { get { return _amount; } }
 
 	public string GetAmountDescription()
 	{

@@ -42,15 +42,9 @@ namespace ReplaySystem
 		{
 			base.PrepareToRecord();
 			string path = ReplayManager.GetGameObjectPath(transform);
-			_angle = transform.eulerAngles.z;
 			AddCurve(new ReplayCurve(path, typeof(ReplayElement2D), "_x", () => transform.position.x));
 			AddCurve(new ReplayCurve(path, typeof(ReplayElement2D), "_y", () => transform.position.y));
-			// The angle is unwrapped (359 then 1 gives 361), so the replay turns the short way.
-			AddCurve(new ReplayCurve(path, typeof(ReplayElement2D), "_angle", delegate() {
-				float delta = (transform.eulerAngles.z - _angle) % 360f;
-				_angle += delta > 180f ? delta - 360f : delta < -180f ? delta + 360f : delta;
-				return _angle;
-			}));
+			AddCurve(new ReplayCurve(path, typeof(ReplayElement2D), "_angle", () => transform.eulerAngles.z));
 		}
 	}
 }

@@ -1,15 +1,7 @@
-// Stand-in for the Google Mobile Ads SDK's banner size: width and height only.
+// Stand-in for the Google Mobile Ads SDK's banner size: the banner client interface names it; nothing here shows banners.
 namespace GoogleMobileAds.Api
 {
 	public class AdSize
 	{
-		public AdSize(int width, int height)
-		{
-			Width = width;
-			Height = height;
-		}
-
-		public int Width { get; private set; }
-		public int Height { get; private set; }
 	}
 }

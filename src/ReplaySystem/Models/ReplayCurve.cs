@@ -23,7 +23,6 @@ namespace ReplaySystem.Models
 		public string Path { get; private set; }
 		public Type Type { get; private set; }
 		public string FieldName { get; private set; }
-		public List<Vector2> Keys { get { return _keys; } }
 		public float EndTime { get { return _keys.Count == 0 ? 0f : _keys[_keys.Count - 1].x; } }
 
 		public void AddKey(float time)

@@ -5,13 +5,6 @@ using Xunit;
 
 public class PanelTests : SceneTest
 {
-	internal static T Set<T>(T target, params object[] fields)
-	{
-		for (int i = 0; i < fields.Length; i += 2)
-			Host.SetField(target, (string)fields[i], fields[i + 1]);
-		return target;
-	}
-
 	// A list element prefab, children: icon, text, price, lock, button, content.
 	internal static T Element<T>() where T : ScrollElement
 	{

@@ -29,10 +29,15 @@ public abstract class SceneTest : IDisposable
 		var go = new GameObject(name);
 		if (parent != null)
 			go.transform.SetParent(parent.transform);
-		T component = go.AddComponent<T>();
+		return Set(go.AddComponent<T>(), fields);
+	}
+
+	// Serialized fields as name/value pairs, as the scene's Inspector sets them.
+	protected static T Set<T>(T target, params object[] fields)
+	{
 		for (int i = 0; i < fields.Length; i += 2)
-			Host.SetField(component, (string)fields[i], fields[i + 1]);
-		return component;
+			Host.SetField(target, (string)fields[i], fields[i + 1]);
+		return target;
 	}
 
 	// The level's Game with its replay manager, score panel and a goal of the given type.

@@ -46,23 +46,29 @@ public class LevelTests : SceneTest
 		Host.Build(() => Scene(true));
 		_vehicle.StartSimulate(1);
 		_wheel.rigidbody.angularVelocity = new Vector3(0, 0, -10);
+		_wheel.rigidbody.velocity = new Vector3(2.5f, 0, 0);
 		_replay.StartRecording();
 		Host.Run(0.1f);
 		_ground.gameObject.SendMessage("OnCollisionEnter", new Collision(_wheel.gameObject, new Vector3(30, 0), Vector3.zero));
 		_bomb.gameObject.SendMessage("OnCollisionEnter", new Collision(_ground.gameObject, new Vector3(20, 0)));
 		Host.BreakJoint(_wheel.HingeJoint, 1e9f);
 		Host.Run(0.1f);
+		float endX = _wheel.transform.position.x;
 		_replay.StopRecording();
 		Application.LoadLevel("Replay");
 		_replay.Play();
-		Host.Run(0.06f);
+		// Played with another frame step than recorded: half way between the keys 0° and -11.46°, the short way.
+		Host.Run(0.01f, 0.01f);
+		Assert.Equal(354.27f, _wheel.transform.eulerAngles.z, 2);
+		Host.Run(0.05f, 0.01f);
 		Assert.Equal(-10, Host.GetField<float>(_wheel, "_angularSpeed"), 3);
 		// -10 rad/s against the motor's -6000
 		Assert.Equal(0.1f, _vehicle.EngineAudioValue, 3);
 		Assert.True(_fx[0].EmitCount + _fx[1].EmitCount == 0 && _bomb.Renderer.enabled);
-		Host.Run(0.1f);
+		Host.Run(0.2f, 0.01f);
 		Assert.Equal(-1, _vehicle.EngineAudioValue, 3);
 		Assert.True(_fx[0].EmitCount > 0 && _fx[1].EmitCount > 0 && !_bomb.Renderer.enabled);
+		Assert.Equal(endX, _wheel.transform.position.x, 3);
 	}
 
 	private void Scene(bool game)

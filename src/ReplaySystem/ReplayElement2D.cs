@@ -13,6 +13,7 @@ namespace ReplaySystem
 		private float _x;
 		private float _y;
 		private float _angle;
+		private float _recordedAngle;
 
 		protected override void Awake()
 		{
@@ -44,7 +45,8 @@ namespace ReplaySystem
 			string path = ReplayManager.GetGameObjectPath(transform);
 			AddCurve(new ReplayCurve(path, typeof(ReplayElement2D), "_x", () => transform.position.x));
 			AddCurve(new ReplayCurve(path, typeof(ReplayElement2D), "_y", () => transform.position.y));
-			AddCurve(new ReplayCurve(path, typeof(ReplayElement2D), "_angle", () => transform.eulerAngles.z));
+			// Recorded without the wrap at 360°, so a replay between keys turns the short way round.
+			AddCurve(new ReplayCurve(path, typeof(ReplayElement2D), "_angle", () => _recordedAngle += Mathf.DeltaAngle(_recordedAngle, transform.eulerAngles.z)));
 		}
 	}
 }

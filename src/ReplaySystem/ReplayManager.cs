@@ -56,6 +56,8 @@ namespace ReplaySystem
 
 		public void StopRecording()
 		{
+			// The values the run ended with, after its last step.
+			Sample();
 			IsRecording = false;
 		}
 

@@ -88,6 +88,7 @@ namespace UnityEngine
 		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
 		public static int RoundToInt(float f) { return (int)Math.Round(f); }
 		public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
+		public static float DeltaAngle(float current, float target) { float d = (target - current) % 360; return d >= 180 ? d - 360 : d < -180 ? d + 360 : d; }
 	}
 
 	public static class Random

@@ -137,7 +137,8 @@ public class Bomb : MonoBehaviour
 			return;
 
 		_isBlowed = true;
-		StartCoroutine( Delayed( () => Blow( 0 ), delay ) );
+		// An arrow may have blown it during the delay: its collider is off then.
+		StartCoroutine( Delayed( () => { if( collider.enabled ) Blow( 0 ); }, delay ) );
 	}
 
 	private IEnumerator BlowCoroutine()
@@ -184,7 +185,7 @@ public class Bomb : MonoBehaviour
 			yield return new WaitForFixedUpdate();
 		}
 
-		yield return new WaitForSeconds( _blowParticles.duration );
+		yield return new WaitForSeconds( _blowParticles != null ? _blowParticles.duration : 0 );
 		Destroy( gameObject );
 	}
 

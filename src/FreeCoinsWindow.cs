@@ -64,6 +64,10 @@ public class FreeCoinsWindow : MonoBehaviour
         _onSuccesAction = onSuccesAction;
 
         IsVisible = true;
+        _watchButton.interactable = _cancelButton.interactable = true;
+
+        Go.killAllTweensWithTarget(transform);
+        Go.killAllTweensWithTarget(_black);
 
         gameObject.SetActive(true);
         transform.localScale = Vector3.zero;

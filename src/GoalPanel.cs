@@ -5,6 +5,7 @@ using UnityEngine.UI;
 public class GoalPanel : MonoBehaviour
 {
     private GoTweenChain _chain;
+    private Vector3 _position;
 
     [SerializeField]
     private Text _text;
@@ -13,7 +14,8 @@ public class GoalPanel : MonoBehaviour
 
     private void OnDestroy()
     {
-        _chain.destroy();
+        if (_chain != null)
+            _chain.destroy();
         Go.killAllTweensWithTarget(transform);
     }
 
@@ -29,7 +31,14 @@ public class GoalPanel : MonoBehaviour
         {
             _text.text = goal.Description + (goal.InOneDismount? string.Empty : "\n" + goal.GetAmountDescription());
             _rewardText.text = goal.Reward.ToString();
+            _rewardText.gameObject.SetActive(true);
         }
+        // A chain still running is dropped and the panel slides from where it first stood.
+        if (_chain == null)
+            _position = transform.position;
+        else
+            _chain.destroy();
+        transform.position = _position;
         GoTween showToZero = new GoTween(transform, 0.5f, new GoTweenConfig().setIsFrom().
                                                                               position(transform.position + new Vector3(0, 200, 0)).
                                                                               setEaseType(GoEaseType.BackOut).

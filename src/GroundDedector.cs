@@ -87,7 +87,8 @@ public class GroundDedector : MonoBehaviour
 
     protected virtual void OnCollisionExit(Collision collision)
     {
-        _collided = null;
+        if (collision.gameObject.GetComponent<GroundDedector>() == _collided)
+            _collided = null;
         if (!_touchGround)
             return;
 

@@ -66,6 +66,9 @@ public class Window : MonoBehaviour, IClickPerformable
 	{
 		if (IsVisible)
 			return;
+		// A hide still under way is dropped, so its end can't deactivate the reopened window.
+		Go.killAllTweensWithTarget (transform);
+		Go.killAllTweensWithTarget (_black);
 		switch (type) {
 		case WindowType.Props:
 			_headerPanel.color = new Color(0.4f,0.4f,0.2f);

@@ -106,6 +106,8 @@ public class PanelTests : SceneTest
 		Host.Run(4.5f);
 		Assert.Equal(10 + int.Parse(digits[0].GetComponent<Text>().text + digits[1].GetComponent<Text>().text), App.UserData.Coins.Value);
 		Assert.True(done && !window.gameObject.activeSelf);
+		window.Show(null);
+		Assert.True(watch.interactable && cancel.interactable);
 	}
 
 	[Fact]
@@ -136,6 +138,11 @@ public class PanelTests : SceneTest
 		close.onClick.Invoke();
 		Assert.True(window.IsVisible);
 		Host.Run(0.3f);
+		close.onClick.Invoke();
+		Host.Run(0.1f);
+		window.Show(WindowType.Doll, new Vector2());
+		Host.Run(0.3f);
+		Assert.True(window.gameObject.activeSelf);
 		close.onClick.Invoke();
 		Host.Run(0.3f);
 		Assert.False(window.gameObject.activeSelf);

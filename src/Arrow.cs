@@ -138,7 +138,7 @@ public class Arrow : MonoBehaviour
 		f.breakForce = f.breakTorque = _breakForce;
 
 		if( other.attachedRigidbody != null )
-			other.attachedRigidbody.AddForce( (Vector3)( ( (Vector2)_transform.position - _shootPosition ).normalized * 100 * _forceMultiplier * _speed ) );
+			other.attachedRigidbody.AddForce( ( (Vector2)_transform.position - _shootPosition ).normalized * 100 * _forceMultiplier * _speed );
 
 		var dollPart = other.GetComponent<DollPart>();
 

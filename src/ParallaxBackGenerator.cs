@@ -56,8 +56,8 @@ public class ParallaxBackGenerator : MonoBehaviour
 	void OnDrawGizmosSelected()
 	{
 		Gizmos.color = Color.white;
-		Gizmos.DrawWireCube( transform.position + (Vector3)_zone * 0.5f, (Vector3)_zone );
-		Gizmos.DrawWireCube( transform.position + (Vector3)( _zone * _zoneCoeff ) * 0.5f, (Vector3)( _zone * _zoneCoeff ) );
+		Gizmos.DrawWireCube( transform.position + (Vector3)_zone * 0.5f, _zone );
+		Gizmos.DrawWireCube( transform.position + (Vector3)( _zone * _zoneCoeff ) * 0.5f, _zone * _zoneCoeff );
 	}
 	
 	#endregion

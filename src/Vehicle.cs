@@ -123,7 +123,7 @@ public class Vehicle : BaseShopElement
 		while (i < frames) {
 			// The push fades over the fixed steps. With 10 frames the factor runs 1.0, 0.9 … 0.1
 			// and never reaches 0.
-			_pushBody.AddForce(force*UnityEngine.Mathf.Lerp(1f, 0f, (float)i/(float)frames));
+			_pushBody.AddForce(force*UnityEngine.Mathf.Lerp(1f, 0f, (float)i/frames));
 			yield return new WaitForFixedUpdate();
 			i++;
 		}

@@ -49,14 +49,14 @@ public class Window : MonoBehaviour, IClickPerformable
 	public void Init (int maxElementsCount = 20)
 	{
 		// Captured once so every Show can reset to it after Hide has tweened the window away.
-		_startPosition = ((RectTransform)GetComponent<RectTransform> ()).position;
+		_startPosition = GetComponent<RectTransform> ().position;
 		_blackColor = _black.color;
 		_closeButton.onClick.AddListener (Hide);
 		_elements = new List<ScrollElement> ();
 		for (int i = 0; i < maxElementsCount; i++) {
 			ScrollElement element = (ScrollElement)Instantiate(_scrolEementPrefab);
 			_elements.Add(element);
-			element.RectTransform.SetParent ((RectTransform)_content);
+			element.RectTransform.SetParent (_content);
 			element.RectTransform.localScale = Vector3.one;
 		}
 		gameObject.SetActive (false);
@@ -126,7 +126,7 @@ public class Window : MonoBehaviour, IClickPerformable
 		// Position and scale are reset because Hide left the window at the init position and scale
 		// 0.
 		gameObject.SetActive (true);
-		((RectTransform)GetComponent<RectTransform>()).position = _startPosition;
+		GetComponent<RectTransform>().position = _startPosition;
 		transform.localScale = Vector3.one;
 		// The window grows from the init position at scale 0. Each update keeps the list pinned at
 		// the top.

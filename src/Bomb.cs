@@ -11,7 +11,7 @@ public class Bomb : MonoBehaviour
 	#region Private fields
 
 	private bool _isBlowed;
-	private ReplaySystem.ReplayManager _replayManager;
+	private ReplayManager _replayManager;
 	
 	[SerializeField]
 	private ParticleSystem _blowParticles;

@@ -92,7 +92,7 @@ public class Vehicle : BaseShopElement
         for (int i = 0; i < wheels.Length; i++) {
             // Mathf.Lerp clamps amount to 0..1. With _maxTorque 20 and amount 0.5 the torque is
             // lerp(5, 20, 0.5) = 12.5, then jittered to 11.25–13.75.
-            wheels[i].Init (UnityEngine.Random.Range (0.9f, 1.1f) * UnityEngine.Mathf.Lerp (_maxTorque * 0.25f, _maxTorque, amount), _speed);
+            wheels[i].Init (UnityEngine.Random.Range (0.9f, 1.1f) * Mathf.Lerp (_maxTorque * 0.25f, _maxTorque, amount), _speed);
             // Only wheels with a positive torque coefficient get a motor from Init, so only those
             // are tracked.
             if (wheels [i].HingeJoint.useMotor) {
@@ -117,13 +117,13 @@ public class Vehicle : BaseShopElement
 		return count;
 	}
 
-	private System.Collections.IEnumerator Push(Vector3 force,int frames)
+	private IEnumerator Push(Vector3 force,int frames)
 	{
 		int i = 0;
 		while (i < frames) {
 			// The push fades over the fixed steps. With 10 frames the factor runs 1.0, 0.9 … 0.1
 			// and never reaches 0.
-			_pushBody.AddForce(force*UnityEngine.Mathf.Lerp(1f, 0f, (float)i/frames));
+			_pushBody.AddForce(force*Mathf.Lerp(1f, 0f, (float)i/frames));
 			yield return new WaitForFixedUpdate();
 			i++;
 		}

@@ -36,13 +36,13 @@ public class VehiclePart : GroundDedector
 		IsBroken = true;
 		// The force term counts only above 1.1e9. For example, breakForce 1.2e9 and mass 4 give
 		// (120 - 110) * 2 + 1 = 21, worth 2100 points.
-		float scale = UnityEngine.Mathf.Clamp (breakForce / 10000000f - 110f, 0, float.MaxValue) * 2f + rigidbody.mass*0.25f;
+		float scale = Mathf.Clamp (breakForce / 10000000f - 110f, 0, float.MaxValue) * 2f + rigidbody.mass*0.25f;
 		Vector3 position = transform.position + _breakPosition;
 		ParticleElement particle = ParticlesManager.Get(Vehicle.CrashParticleName);
 		if (particle != null)
 			particle.Emit (position, 0f, scale);
 		if (Game.Instanse != null)
-			Game.Instanse.ScorePanel.AddScore(UnityEngine.Mathf.RoundToInt(scale*100f), ScoreType.VehicleBreak);
+			Game.Instanse.ScorePanel.AddScore(Mathf.RoundToInt(scale*100f), ScoreType.VehicleBreak);
 		if (Game.Instanse != null && Game.Instanse.Goal != null) {
 			if(Game.Instanse.Goal.Type == GoalType.VehicleParts)
 			{

@@ -60,7 +60,7 @@ public class VehicleWheel : VehiclePart
 	/// <summary>
 	/// 1 means rolling without slip. Lower values mean the wheel spins faster than it travels.
 	/// </summary>
-	public float Grip { get { return _rigidbody.velocity.magnitude / UnityEngine.Mathf.Abs (AngularSpeed * _sphereCollider.radius); } }
+	public float Grip { get { return _rigidbody.velocity.magnitude / Mathf.Abs (AngularSpeed * _sphereCollider.radius); } }
 
 	private void OnCollisionStay (Collision collision)
 	{

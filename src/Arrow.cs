@@ -133,9 +133,9 @@ public class Arrow : MonoBehaviour
 		rb.interpolation = RigidbodyInterpolation.Interpolate;
 		rb.mass = _mass;
 		rb.constraints = RigidbodyConstraints.FreezePositionZ | RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationY;
-		var f = gameObject.AddComponent<FixedJoint>();
-		f.connectedBody = other.attachedRigidbody;
-		f.breakForce = f.breakTorque = _breakForce;
+		var joint = gameObject.AddComponent<FixedJoint>();
+		joint.connectedBody = other.attachedRigidbody;
+		joint.breakForce = joint.breakTorque = _breakForce;
 
 		if( other.attachedRigidbody != null )
 			other.attachedRigidbody.AddForce( ( (Vector2)_transform.position - _shootPosition ).normalized * 100 * _forceMultiplier * _speed );

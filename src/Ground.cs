@@ -21,12 +21,12 @@ public class Ground : MonoBehaviour
 
     private void OnCollisionEnter(Collision collision)
     {
-        int massAndVelocity = (int)(collision.relativeVelocity.magnitude + collision.rigidbody.velocity.magnitude);
+        int impactSpeed = (int)(collision.relativeVelocity.magnitude + collision.rigidbody.velocity.magnitude);
         ParticleElement particle = ParticlesManager.Get(_particleName);
-        if (particle == null || massAndVelocity < _minForceToParticle)
+        if (particle == null || impactSpeed < _minForceToParticle)
             return;
 
-        float particlesCount = massAndVelocity * (1 + collision.rigidbody.mass * 0.75f) / 200;
+        float particlesCount = impactSpeed * (1 + collision.rigidbody.mass * 0.75f) / 200;
 
         if (collision.gameObject.GetComponent<Bomb>())
         {
@@ -56,8 +56,8 @@ public class Ground : MonoBehaviour
 
         for (int i = 1; i < configs.Length; i++)
         {
-            string[] temp = configs[i].Split(';');
-            Vector3 position = new Vector3(float.Parse(temp[0]), float.Parse(temp[1]), float.Parse(temp[2]));
+            string[] coordinates = configs[i].Split(';');
+            Vector3 position = new Vector3(float.Parse(coordinates[0]), float.Parse(coordinates[1]), float.Parse(coordinates[2]));
             particle.Emit(position, 0, particlesCount);
         }
     }

@@ -74,19 +74,19 @@ public class ParticleElement : MonoBehaviour
 		_speed = _origSpeed;
 		_size = _origSize;
 
-		var _strength = Mathf.Clamp( strength, 0, _maxStrength );
+		var clampedStrength = Mathf.Clamp( strength, 0, _maxStrength );
 
 		if( _affectCount )
-			_count = Mathf.RoundToInt( _count * _strength );
+			_count = Mathf.RoundToInt( _count * clampedStrength );
 
 		if( _affectLifeTime )
-			_lifeTime *= _strength;
+			_lifeTime *= clampedStrength;
 
 		if( _affectSpeed )
-			_speed *= _strength;
+			_speed *= clampedStrength;
 
 		if( _affectSize )
-			_size *= _strength;
+			_size *= clampedStrength;
 
 		_particle.startLifetime = _lifeTime;
 		_particle.startSpeed = _speed;

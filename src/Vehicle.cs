@@ -17,7 +17,7 @@ public class Vehicle : BaseShopElement
 	[SerializeField] private string _crashParticleName = "Crash";
 	private List<VehicleWheel> _torquedWheels = new List<VehicleWheel> ();
 
-	private List<VehicleWheel> _notBrokentorquedWheels = new List<VehicleWheel> ();
+	private List<VehicleWheel> _notBrokenTorquedWheels = new List<VehicleWheel> ();
 	private bool _engineBroken;
 	private List<VehiclePart> _parts = new List<VehiclePart>();
 
@@ -60,12 +60,12 @@ public class Vehicle : BaseShopElement
 		if (_engineBroken || _torquedWheels.Count == 0)
 			return;
 		_engineBroken = true;
-		_notBrokentorquedWheels.Clear ();
+		_notBrokenTorquedWheels.Clear ();
 		foreach (VehicleWheel vehicleWheel in _torquedWheels) {
 			if (vehicleWheel.IsBroken) {
 				continue;
 			}
-			_notBrokentorquedWheels.Add (vehicleWheel);
+			_notBrokenTorquedWheels.Add (vehicleWheel);
 			_engineBroken = false;
 		}
 		if (_engineBroken) {
@@ -74,13 +74,13 @@ public class Vehicle : BaseShopElement
 			return;
 		}
 		// Sorting is descending, so index 0 has the greatest angular speed: the slowest going forward.
-		_notBrokentorquedWheels.Sort ((wheel1,wheel2)=>{
+		_notBrokenTorquedWheels.Sort ((wheel1,wheel2)=>{
 			return wheel2.AngularSpeed.CompareTo(wheel1.AngularSpeed);
 		});
-		VehicleWheel _wheel = _notBrokentorquedWheels [0];
+		VehicleWheel slowestWheel = _notBrokenTorquedWheels [0];
 		// For example, speed 100 gives a target velocity of -6000. A wheel at -50 then gives -3000
 		// / -6000 = 0.5.
-		_engineAudioValue = (_wheel.AngularSpeed * 60f) / _wheel.HingeJoint.motor.targetVelocity;
+		_engineAudioValue = (slowestWheel.AngularSpeed * 60f) / slowestWheel.HingeJoint.motor.targetVelocity;
 	}
 
 	public void StartSimulate (float amount)
